@@ -1,0 +1,1 @@
+public class SettingsBase<T> : SingletonMonoBehaviour<T> where T : UnityEngine.MonoBehaviour { }

@@ -1,0 +1,1 @@
+public class VisualSettingsBase<T> : SingletonMonoBehaviour<T> where T : UnityEngine.MonoBehaviour { }
