@@ -166,7 +166,7 @@ namespace UnityEngine
             get { return emitting; }
             set
             {
-                if (emitting != value)
+                if (emitting != value && gameObject.activeInHierarchy)
                     Engine.Print("[Effect] " + name + (value ? " starts emitting" : " stops emitting"));
                 emitting = value;
             }

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Loads the host's own scenes and drives them with held keys and axes, as the host does.
+/// </summary>
+static class Play
+{
+    public static readonly List<string> Printed = new List<string>();
+
+    static Play()
+    {
+        Engine.Printed += Printed.Add;
+    }
+
+    public static void Load(int level)
+    {
+        Scenes.Register();
+        Input.ReleaseAll();
+        Engine.Load(level);
+        Printed.Clear();
+    }
+
+    /// <summary>
+    /// Holds keys ("Joystick1Button0") and axes ("Joystick1X=1") for that many frames.
+    /// </summary>
+    public static void Frames(int frames, params string[] held)
+    {
+        Input.ReleaseAll();
+        foreach (string word in held)
+        {
+            string[] axis = word.Split('=');
+            if (axis.Length == 2)
+                Input.SetAxis(axis[0], float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture));
+            else
+                Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), word), true);
+        }
+        for (int i = 0; i < frames; i++)
+            Engine.Step();
+    }
+
+    public static GameObject Find(string name)
+    {
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        {
+            if (go.name == name)
+                return go;
+        }
+        return null;
+    }
+
+    public static T Get<T>(object target, string field)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (info != null)
+                return (T)info.GetValue(target);
+        }
+        throw new ArgumentException(field);
+    }
+
+    /// <summary>
+    /// The game scene with no enemy waves, so that a test places its own enemies.
+    /// </summary>
+    public static void LoadQuietGame()
+    {
+        Load(1);
+        UnityEngine.Object.FindObjectOfType<EnemyManager>().enabled = false;
+    }
+
+    public static Enemy PlaceEnemy(Fruits fruit, float x, float y)
+    {
+        foreach (FruitPrefab prefab in Get<FruitPrefab[]>(UnityEngine.Object.FindObjectOfType<EnemyManager>(), "enemyPrefabs"))
+        {
+            if (prefab.fruit != fruit)
+                continue;
+            GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(prefab.prefab, new Vector3(x, y, 0), Quaternion.identity);
+            enemy.SendMessage("SetFruit", fruit);
+            return enemy.GetComponent<Enemy>();
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Player 1 punches the enemy, put back in front of it before each punch, until it is knocked out, then
+    /// picks it up with B.
+    /// </summary>
+    public static Enemy KnockOutAndCarry(Fruits fruit)
+    {
+        Transform player = Find("Player 1").transform;
+        Enemy enemy = PlaceEnemy(fruit, player.position.x + 1, player.position.y);
+        while (enemy.Alive)
+        {
+            enemy.transform.position = player.position + new Vector3(1, 0, 0);
+            Frames(1, "Joystick1Button2");
+            Frames(30);
+        }
+        enemy.transform.position = player.position + new Vector3(1, 0, 0);
+        Frames(2);
+        Frames(1, "Joystick1Button1");
+        Frames(1);
+        return enemy;
+    }
+
+    public static Recipe CurrentRecipe()
+    {
+        return Get<Recipe>(RecipeManager.Instance, "currentRecipe");
+    }
+}
