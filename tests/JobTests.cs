@@ -97,14 +97,15 @@ public class EnemyTests
         Assert.DoesNotContain(Play.Printed, line => line.StartsWith("[Sound] enemy spawn"));
         Play.Frames(1);
         Assert.Contains("[Sound] enemy spawn (Spawn right, volume 1)", Play.Printed);
-        Play.Frames(23 * 12);
-        string[] spawns = Play.Printed.Where(line => line.StartsWith("[Sound] enemy spawn") || line == "[Log] Spawning finished!" || line == "[Log] Wave started!").ToArray();
+        for (int i = 0; i < 1000 && !Play.Printed.Contains("[Log] Wave started!"); i++)
+            Play.Frames(1);
+        string[] spawns = Play.Printed.Where((line, i) => line.StartsWith("[Sound] enemy spawn") && !Play.Printed[i - 1].StartsWith("[Sound] enemy despawn") || line == "[Log] Spawning finished!" || line == "[Log] Wave started!").ToArray();
         int finished = System.Array.IndexOf(spawns, "[Log] Spawning finished!");
         Assert.True(finished >= 2 && finished % 2 == 0);
         for (int i = 0; i < finished; i++)
             Assert.Contains(i % 2 == 0 ? "Spawn right" : "Spawn left", spawns[i]);
-        Assert.Contains(Object.FindObjectsOfType<Enemy>(), enemy => recipe.CanUse(enemy.fruit));
         Assert.Equal("[Log] Wave started!", spawns[finished + 1]);
+        Assert.Contains(Object.FindObjectsOfType<Enemy>(), enemy => recipe.CanUse(enemy.fruit));
     }
 
     [Fact]

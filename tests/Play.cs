@@ -71,17 +71,16 @@ static class Play
         UnityEngine.Object.FindObjectOfType<EnemyManager>().enabled = false;
     }
 
+    public static GameObject EnemyPrefab(Fruits fruit)
+    {
+        return Get<FruitPrefab[]>(UnityEngine.Object.FindObjectOfType<EnemyManager>(), "enemyPrefabs")[(int)fruit].prefab;
+    }
+
     public static Enemy PlaceEnemy(Fruits fruit, float x, float y)
     {
-        foreach (FruitPrefab prefab in Get<FruitPrefab[]>(UnityEngine.Object.FindObjectOfType<EnemyManager>(), "enemyPrefabs"))
-        {
-            if (prefab.fruit != fruit)
-                continue;
-            GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(prefab.prefab, new Vector3(x, y, 0), Quaternion.identity);
-            enemy.SendMessage("SetFruit", fruit);
-            return enemy.GetComponent<Enemy>();
-        }
-        return null;
+        GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(EnemyPrefab(fruit), new Vector3(x, y, 0), Quaternion.identity);
+        enemy.SendMessage("SetFruit", fruit);
+        return enemy.GetComponent<Enemy>();
     }
 
     /// <summary>
