@@ -229,6 +229,6 @@ public class LeaderboardManager : SingletonMonoBehaviour<LeaderboardManager>
                 return entry.Placing;
         }
 
-        return scoreEntries.Last().Placing + 1;
+        return scoreEntries.Count + 1;
     }
 }

@@ -94,6 +94,7 @@ public class LeaderboardPlacingTests
         Assert.Equal(2, manager.CalculateNewPlacing(800, board));
         Assert.Equal(4, manager.CalculateNewPlacing(750, board));
         Assert.Equal(5, manager.CalculateNewPlacing(600, board));
+        Assert.Equal(4, manager.CalculateNewPlacing(600, Board(1, 900, 2, 800, 2, 800)));
         Assert.Equal(1, manager.CalculateNewPlacing(0, Board()));
     }
 }
