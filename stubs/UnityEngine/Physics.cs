@@ -74,22 +74,23 @@ namespace UnityEngine
         public CollisionFlags Move(Vector3 motion)
         {
             CollisionFlags flags = CollisionFlags.None;
+            List<Collider> colliders = Physics.Colliders();
             Vector3 position = transform.position;
-            position.y += Sweep(1, motion.y, CollisionFlags.Below, CollisionFlags.Above, ref flags);
+            position.y += Sweep(colliders, 1, motion.y, CollisionFlags.Below, CollisionFlags.Above, ref flags);
             transform.position = position;
-            position.x += Sweep(0, motion.x, CollisionFlags.Sides, CollisionFlags.Sides, ref flags);
+            position.x += Sweep(colliders, 0, motion.x, CollisionFlags.Sides, CollisionFlags.Sides, ref flags);
             transform.position = position;
             return flags;
         }
 
-        private float Sweep(int axis, float delta, CollisionFlags back, CollisionFlags ahead, ref CollisionFlags flags)
+        private float Sweep(List<Collider> colliders, int axis, float delta, CollisionFlags back, CollisionFlags ahead, ref CollisionFlags flags)
         {
             if (delta == 0)
                 return 0;
             Vector2 min, max, otherMin, otherMax;
             GetBounds(out min, out max);
             int across = 1 - axis;
-            foreach (Collider other in Physics.Colliders())
+            foreach (Collider other in colliders)
             {
                 if (!(other is BoxCollider) || other.isTrigger || other == this || Physics.Ignored(this, other))
                     continue;
