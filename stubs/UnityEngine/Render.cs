@@ -110,6 +110,7 @@ namespace UnityEngine
     /// </summary>
     public class GUIText : Behaviour
     {
+        [SerializeField]
         private string shownText;
 
         public int fontSize;
@@ -136,6 +137,7 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
+        [SerializeField]
         private string shownText;
 
         public string text
@@ -157,6 +159,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        [SerializeField]
         private bool emitting = true;
 
         public Color startColor = Color.white;
