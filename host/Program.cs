@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -25,24 +26,11 @@ public static class Program
                 continue;
             }
 
-            Input.ReleaseAll();
-            for (int i = 1; i < words.Length; i++)
+            string[] held = new string[words.Length - 1];
+            Array.Copy(words, 1, held, 0, held.Length);
+            foreach (string word in Hold(held))
             {
-                string[] axis = words[i].Split('=');
-                KeyCode key;
-                float value;
-                if (axis.Length == 2 && float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-                {
-                    Input.SetAxis(axis[0], value);
-                }
-                else if (Enum.TryParse(words[i], out key))
-                {
-                    Input.SetKey(key, true);
-                }
-                else
-                {
-                    Console.Error.WriteLine("Unknown key or axis: " + words[i]);
-                }
+                Console.Error.WriteLine("Unknown key or axis: " + word);
             }
 
             for (int i = 0; i < frames; i++)
@@ -50,5 +38,34 @@ public static class Program
                 Engine.Step();
             }
         }
+    }
+
+    /// <summary>
+    /// Releases everything, then holds the keys ("Joystick1Button0") and axes ("Joystick1X=1") given. Returns
+    /// the words that are neither.
+    /// </summary>
+    public static List<string> Hold(string[] words)
+    {
+        List<string> unknown = new List<string>();
+        Input.ReleaseAll();
+        foreach (string word in words)
+        {
+            string[] axis = word.Split('=');
+            KeyCode key;
+            float value;
+            if (axis.Length == 2 && float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                Input.SetAxis(axis[0], value);
+            }
+            else if (Enum.TryParse(word, out key))
+            {
+                Input.SetKey(key, true);
+            }
+            else
+            {
+                unknown.Add(word);
+            }
+        }
+        return unknown;
     }
 }

@@ -24,19 +24,11 @@ static class Play
     }
 
     /// <summary>
-    /// Holds keys ("Joystick1Button0") and axes ("Joystick1X=1") for that many frames.
+    /// Holds keys ("Joystick1Button0") and axes ("Joystick1X=1") for that many frames, as the host does.
     /// </summary>
     public static void Frames(int frames, params string[] held)
     {
-        Input.ReleaseAll();
-        foreach (string word in held)
-        {
-            string[] axis = word.Split('=');
-            if (axis.Length == 2)
-                Input.SetAxis(axis[0], float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture));
-            else
-                Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), word), true);
-        }
+        Xunit.Assert.Empty(Program.Hold(held));
         for (int i = 0; i < frames; i++)
             Engine.Step();
     }
