@@ -173,8 +173,7 @@ public class EnemyManager : MonoBehaviourBase
 			break;
 		}
 
-		// The wave is always created with Both, so sides alternate whatever spawnLocation holds.
-		currentWave = new FruitWave(fruits, FruitWave.SpawnLocation.Both);
+		currentWave = new FruitWave(fruits, spawnLocation);
 		isWaitingForNextWave = false;
 
 	}

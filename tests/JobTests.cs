@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -89,22 +90,30 @@ public class MovementTests
 public class EnemyTests
 {
     [Fact]
-    public void WavesSpawnTheRecipesFruitsPlusAsManyRandomOnesSidesAlternatingThenPause()
+    public void WavesSpawnTheRecipesFruitsPlusAsManyRandomOnesFromTheDrawnSideThenPause()
     {
+        Random.seed = 1;
         Play.Load(1);
         Play.Frames(22);
         Recipe recipe = Play.CurrentRecipe();
         Assert.DoesNotContain(Play.Printed, line => line.StartsWith("[Sound] enemy spawn"));
-        Play.Frames(1);
-        Assert.Contains("[Sound] enemy spawn (Spawn right, volume 1)", Play.Printed);
-        for (int i = 0; i < 1000 && !Play.Printed.Contains("[Log] Wave started!"); i++)
-            Play.Frames(1);
-        string[] spawns = Play.Printed.Where((line, i) => line.StartsWith("[Sound] enemy spawn") && !Play.Printed[i - 1].StartsWith("[Sound] enemy despawn") || line == "[Log] Spawning finished!" || line == "[Log] Wave started!").ToArray();
-        int finished = System.Array.IndexOf(spawns, "[Log] Spawning finished!");
-        Assert.True(finished >= 2 && finished % 2 == 0);
-        for (int i = 0; i < finished; i++)
-            Assert.Contains(i % 2 == 0 ? "Spawn right" : "Spawn left", spawns[i]);
-        Assert.Equal("[Log] Wave started!", spawns[finished + 1]);
+        EnemyManager manager = Object.FindObjectOfType<EnemyManager>();
+        HashSet<FruitWave.SpawnLocation> sides = new HashSet<FruitWave.SpawnLocation>();
+        for (int wave = 0; wave < 10 && sides.Count < 3; wave++)
+        {
+            FruitWave.SpawnLocation side = Play.Get<FruitWave.SpawnLocation>(Play.Get<FruitWave>(manager, "currentWave"), "spawnLocation");
+            int from = Play.Printed.Count;
+            for (int i = 0; i < 1000 && !Play.Printed.Skip(from).Contains("[Log] Wave started!"); i++)
+                Play.Frames(1);
+            string[] spawns = Play.Printed.Where((line, i) => i >= from && (line.StartsWith("[Sound] enemy spawn") && !Play.Printed[i - 1].StartsWith("[Sound] enemy despawn") || line == "[Log] Spawning finished!" || line == "[Log] Wave started!")).ToArray();
+            int finished = System.Array.IndexOf(spawns, "[Log] Spawning finished!");
+            Assert.True(finished >= 2 && finished % 2 == 0);
+            for (int i = 0; i < finished; i++)
+                Assert.Contains(side == FruitWave.SpawnLocation.Left || side == FruitWave.SpawnLocation.Both && i % 2 == 1 ? "Spawn left" : "Spawn right", spawns[i]);
+            Assert.Equal("[Log] Wave started!", spawns[finished + 1]);
+            sides.Add(side);
+        }
+        Assert.Equal(3, sides.Count);
         Assert.Contains(Object.FindObjectsOfType<Enemy>(), enemy => recipe.CanUse(enemy.fruit));
     }
 
