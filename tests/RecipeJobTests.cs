@@ -50,7 +50,10 @@ public class MixerTests
     public void EveryThirdRecipeRunsTheVortexWhichPullsEnemiesIntoTheMixerForSevenSeconds()
     {
         Play.LoadQuietGame();
-        Play.Frames(1);
+        Enemy walking = Play.PlaceEnemy(Fruits.SmallBlue, 1, 0);
+        Play.Frames(10);
+        Assert.True(walking);
+        Object.Destroy(walking.gameObject);
         Transform camera = Camera.main.transform;
         Vector3 rest = camera.position;
         for (int i = 0; i < 3; i++)
@@ -65,20 +68,21 @@ public class MixerTests
         Assert.NotEqual(rest, camera.position);
         Assert.NotNull(Play.Find("Rain(Clone)"));
 
-        Enemy pulled = Play.PlaceEnemy(Fruits.SmallBlue, 8, 0);
+        Recipe recipe = Play.CurrentRecipe();
+        Enemy pulled = Play.PlaceEnemy(((Fruits[])System.Enum.GetValues(typeof(Fruits))).First(fruit => !recipe.CanUse(fruit)), -3, 6);
         Play.Frames(2);
         Assert.Equal(14, pulled.gameObject.layer);
         Play.Frames(100);
         Assert.False(pulled);
+        Assert.Equal(recipe, Play.CurrentRecipe());
         Assert.Equal(4, RecipeManager.Instance.currentLevel);
 
-        Transform player = players[0].transform;
-        player.position = new Vector3(-1, -2.5f, 0);
-        Play.Frames(2);
+        Play.Frames(20, "Joystick1X=1");
+        Assert.Contains("[Log] Throwing Player 1 in dir (-2.0, 10.0)", Play.Printed);
         Assert.Equal("[Animation] Player 1: KnockedOut", Play.Printed.Last(line => line.StartsWith("[Animation] Player 1")));
         Assert.True(players[0].GetComponent<PlatformingEntity>().IsThrown);
 
-        Play.Frames(7 * 50 - 100);
+        Play.Frames(7 * 50 - 122);
         Assert.False(RecipeManager.Instance.Mixer.gameObject.activeSelf);
         Assert.False(players[1].MixerMode);
         Assert.Equal(rest, camera.position);
@@ -109,7 +113,7 @@ public class KnockOutTests
         Play.Frames(50);
         Assert.False(player1.IsInvincible);
 
-        Play.Frames(1, "Joystick2Button1");
+        Play.Frames(1, "Joystick2Button1", "Joystick2X=-1");
         Play.Frames(60);
         enemy.transform.position = player1.transform.position;
         Play.Frames(2);

@@ -218,8 +218,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Each new overlap of a trigger with another object's collider sends OnTriggerEnter to both objects,
-        /// each with the other collider; an overlap that ends sends OnTriggerExit.
+        /// Each new overlap of a trigger with another object's collider on a layer it doesn't ignore sends
+        /// OnTriggerEnter to both objects, each with the other collider; an overlap that ends sends OnTriggerExit.
         /// </summary>
         internal static void CheckTriggers()
         {
@@ -231,7 +231,7 @@ namespace UnityEngine
                 a.GetBounds(out aMin, out aMax);
                 foreach (Collider b in colliders)
                 {
-                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject)
+                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || ignoredLayers[a.gameObject.layer, b.gameObject.layer])
                         continue;
                     b.GetBounds(out bMin, out bMax);
                     if (Overlap(aMin, aMax, bMin, bMax, 2))
