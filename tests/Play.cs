@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -45,13 +43,7 @@ static class Play
 
     public static T Get<T>(object target, string field)
     {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (info != null)
-                return (T)info.GetValue(target);
-        }
-        throw new ArgumentException(field);
+        return (T)Scenes.Field(target, field).GetValue(target);
     }
 
     /// <summary>
