@@ -87,6 +87,22 @@ public class MixerTests
         Assert.False(players[1].MixerMode);
         Assert.Equal(rest, camera.position);
     }
+
+    [Fact]
+    public void PlayerThrownIntoTheMixerByATeammateIsThrownBackAndKnockedOutOnce()
+    {
+        Play.LoadQuietGame();
+        Play.Find("Player 2").transform.position = new Vector3(-5.5f, 0, 0);
+        Play.Frames(2);
+        Play.Frames(1, "Joystick2Button1");
+        Play.Frames(10, "Joystick2X=1");
+        Play.Frames(1, "Joystick2Button1");
+        Play.Frames(80);
+        Assert.Single(Play.Printed, "[Log] Throwing Player 1 in dir (2.0, 10.0)");
+        Assert.Single(Play.Printed, "[Animation] Player 1: KnockedOut");
+        Assert.Equal(1, GameManager.Instance.PlayersAlive);
+        Assert.False(GameManager.Instance.GameOver);
+    }
 }
 
 public class KnockOutTests

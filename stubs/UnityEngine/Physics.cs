@@ -218,8 +218,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Each new overlap of a trigger with another object's collider on a layer it doesn't ignore sends
-        /// OnTriggerEnter to both objects, each with the other collider; an overlap that ends sends OnTriggerExit.
+        /// Each new overlap of a trigger with another object's collider that is no trigger, on a layer it doesn't
+        /// ignore, sends OnTriggerEnter to both objects, each with the other collider; an overlap that ends sends
+        /// OnTriggerExit. Two triggers send each other nothing.
         /// </summary>
         internal static void CheckTriggers()
         {
@@ -231,7 +232,7 @@ namespace UnityEngine
                 a.GetBounds(out aMin, out aMax);
                 foreach (Collider b in colliders)
                 {
-                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || ignoredLayers[a.gameObject.layer, b.gameObject.layer])
+                    if (a.isTrigger == b.isTrigger || a.gameObject == b.gameObject || ignoredLayers[a.gameObject.layer, b.gameObject.layer])
                         continue;
                     b.GetBounds(out bMin, out bMax);
                     if (Overlap(aMin, aMax, bMin, bMax, 2))
