@@ -69,13 +69,13 @@ public class MenuGuiManager : GuiManagerBase<GuiManager>
         UnityHelper.SetFont(textFont, fontSize / 1080);
         // Each bottom corner stacks two credits, with the upper line one fontSize above the lower
         // one.
-        UnityHelper.ShowTextOutlined(gameDesignersText, new Vector2(textMargin * Screen.width / 1080, Screen.height - (textMargin + fontSize) * Screen.width / 1080), UnityHelper.AnchorLowerLeft, textColor, textStrokeSize, textStrokeColor);
-        UnityHelper.ShowTextOutlined(programmersText, new Vector2(textMargin * Screen.width / 1080, Screen.height - textMargin * Screen.width / 1080), UnityHelper.AnchorLowerLeft, textColor, textStrokeSize, textStrokeColor);
-        UnityHelper.ShowTextOutlined(visualArtistsText, new Vector2(Screen.width - textMargin * Screen.width / 1080, Screen.height - (textMargin + fontSize) * Screen.width / 1080), UnityHelper.AnchorLowerRight, textColor, textStrokeSize, textStrokeColor);
-        UnityHelper.ShowTextOutlined(auditiveArtistsText, new Vector2(Screen.width - textMargin * Screen.width / 1080, Screen.height - textMargin * Screen.width / 1080), UnityHelper.AnchorLowerRight, textColor, textStrokeSize, textStrokeColor);
+        UnityHelper.ShowTextOutlined(gameDesignersText, new Vector2(textMargin * Screen.height / 1080, Screen.height - (textMargin + fontSize) * Screen.height / 1080), UnityHelper.AnchorLowerLeft, textColor, textStrokeSize, textStrokeColor);
+        UnityHelper.ShowTextOutlined(programmersText, new Vector2(textMargin * Screen.height / 1080, Screen.height - textMargin * Screen.height / 1080), UnityHelper.AnchorLowerLeft, textColor, textStrokeSize, textStrokeColor);
+        UnityHelper.ShowTextOutlined(visualArtistsText, new Vector2(Screen.width - textMargin * Screen.height / 1080, Screen.height - (textMargin + fontSize) * Screen.height / 1080), UnityHelper.AnchorLowerRight, textColor, textStrokeSize, textStrokeColor);
+        UnityHelper.ShowTextOutlined(auditiveArtistsText, new Vector2(Screen.width - textMargin * Screen.height / 1080, Screen.height - textMargin * Screen.height / 1080), UnityHelper.AnchorLowerRight, textColor, textStrokeSize, textStrokeColor);
 
         UnityHelper.SetFont(textFont, jamTitleSize / 1080);
-        UnityHelper.ShowTextOutlined(gameJamTitle, new Vector2(Screen.width - textMargin * Screen.width / 1080, textMargin * Screen.width / 1080), UnityHelper.AnchorUpperRight, textColor, textStrokeSize, textStrokeColor);
+        UnityHelper.ShowTextOutlined(gameJamTitle, new Vector2(Screen.width - textMargin * Screen.height / 1080, textMargin * Screen.height / 1080), UnityHelper.AnchorUpperRight, textColor, textStrokeSize, textStrokeColor);
 
         // Called last so whatever the base draws lands on top of the title screen.
         base.OnGUI();

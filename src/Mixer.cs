@@ -61,6 +61,7 @@ public class Mixer : MonoBehaviourBase
                 // Turning the trigger off stops OnTriggerEnter, so nothing is juiced or knocked
                 // back until ActivateMixer runs.
                 collider.enabled = false;
+                isActive = false;
 
                 if(debug)
                     ActivateMixer();

@@ -271,6 +271,7 @@ public class PlatformingEntity : MonoBehaviour
                 {
                     setOnGround(true);
                     velocityY = 0;
+                    isThrown = false;
                 }
             }
             else

@@ -239,9 +239,12 @@ public class Player : MonoBehaviourBase {
             standUpInvincibleCountdown.Update();
         }
 
-		// A knocked-out player takes no input and keeps its current animation.
+		// A knocked-out player takes no input and keeps its current animation. It stops running,
+		// once a throw lets it, and shows no dust.
 		if (knockedOut)
 		{
+			platformingEntity.Direction = 0;
+			DustEffect.enableEmission = false;
 			return;
 		}
 
@@ -393,9 +396,10 @@ public class Player : MonoBehaviourBase {
 		foreach(var collider in hitboxTriggerContainer.inside)
 		{
 			var pe = collider.GetComponentParentHierachy<PlatformingEntity>();
-			// The player's own hitbox contains its body, which is skipped.
+			// The player's own hitbox contains its body, which is skipped, as is an entity already
+			// carried or the one carrying this player.
 			if (pe == platformingEntity) { continue; }
-			if (pe == null || !pe.CanBePickedUp) { continue; }
+			if (pe == null || !pe.CanBePickedUp || pe.playerHoldingThisEntity != null || pe == platformingEntity.playerHoldingThisEntity) { continue; }
 			
             if (pe != null)
             {

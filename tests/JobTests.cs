@@ -188,4 +188,16 @@ public class CombatTests
         Assert.False(player.GetComponent<Player>().MixerMode);
         Assert.Equal(2, GameManager.Instance.PlayersAlive);
     }
+
+    [Fact]
+    public void ACarriedEnemyIsNotPickedUpByASecondPlayer()
+    {
+        Play.LoadQuietGame();
+        Enemy enemy = Play.KnockOutAndCarry(Fruits.SmallRed);
+        PlatformingEntity carried = enemy.GetComponent<PlatformingEntity>();
+        Play.Find("Player 2").transform.position = enemy.transform.position + new Vector3(-0.9f, 0.2f, 0);
+        Play.Frames(1);
+        Play.Frames(1, "Joystick2Button1");
+        Assert.Equal(Play.Find("Player 1").GetComponent<PlatformingEntity>(), carried.playerHoldingThisEntity);
+    }
 }

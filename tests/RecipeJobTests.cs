@@ -148,4 +148,18 @@ public class KnockOutTests
         Assert.False(GameManager.Instance.GameOver);
         Assert.Equal(1, Application.loadedLevel);
     }
+
+    [Fact]
+    public void PlayerKnockedOutWhileRunningLiesStill()
+    {
+        Play.LoadQuietGame();
+        Player player = Play.Find("Player 1").GetComponent<Player>();
+        Play.Frames(10, "Joystick1X=-1");
+        Play.PlaceEnemy(Fruits.SmallBlue, player.transform.position.x, 0);
+        Play.Frames(2, "Joystick1X=-1");
+        Assert.Equal(1, GameManager.Instance.PlayersAlive);
+        float x = player.transform.position.x;
+        Play.Frames(20, "Joystick1X=-1");
+        Assert.Equal(x, player.transform.position.x);
+    }
 }
