@@ -176,6 +176,11 @@ public class Player : MonoBehaviourBase {
     /// </summary>
     public void KnockedOut()
     {
+        if (knockedOut)
+        {
+            return;
+        }
+
         if (entityHeld != null)
         {
             entityHeld.Throw(Vector2.zero);
@@ -185,8 +190,8 @@ public class Player : MonoBehaviourBase {
         knockedOut = true;
         AnimatorPlay(animationKnockedOut);
 
-        // Each knockout takes one off PlayersAlive, and reaching zero ends the game, so KnockedOut
-        // must not run twice without a StandUp between.
+        // Each knockout takes one off PlayersAlive, and reaching zero ends the game, so a player
+        // already knocked out, as one falling into the Mixer may be, returns above.
         SingletonMonoBehaviour<GameManager>.Instance.PlayersAlive--;
     }
 

@@ -103,6 +103,21 @@ public class MixerTests
         Assert.Equal(1, GameManager.Instance.PlayersAlive);
         Assert.False(GameManager.Instance.GameOver);
     }
+
+    [Fact]
+    public void PlayerKnockedOutAboveTheMixerFallsInAndCountsOnce()
+    {
+        Play.LoadQuietGame();
+        Transform player = Play.Find("Player 1").transform;
+        player.position = new Vector3(0, 4, 0);
+        Play.Frames(5);
+        Play.Frames(1, "Joystick1Button0", "Joystick1Y=-1");
+        Play.Frames(1, "Joystick1Y=-1");
+        Play.PlaceEnemy(Fruits.SmallBlue, 0, player.position.y);
+        Play.Frames(60);
+        Assert.Single(Play.Printed, "[Log] Throwing Player 1 in dir (2.0, 10.0)");
+        Assert.Equal(1, GameManager.Instance.PlayersAlive);
+    }
 }
 
 public class KnockOutTests
