@@ -87,7 +87,6 @@ public class Enemy : MonoBehaviourBase {
         EventKnockedOut();
 
         isDeadRemoveTimer = DeadRemoveTime;
-        var platformingEntity = gameObject.GetComponent<PlatformingEntity>();
         platformingEntity.CanBePickedUp = true;
 
         var sm = FindObjectOfType<ScoreManager>();

@@ -128,8 +128,6 @@ public class EnemyManager : MonoBehaviourBase
 	/// </summary>
 	private void GenerateWave()
 	{
-		Fruits[] fruits;
-
 		// Generate a non rare fruit
 		int smallestStrength = -1;
 		Fruits lowestFruit = Fruits.SmallBlue;
@@ -158,8 +156,6 @@ public class EnemyManager : MonoBehaviourBase
 
 		fruitList.Shuffle();
 
-		fruits = fruitList.ToArray();
-
 		var spawnLocation = FruitWave.SpawnLocation.Both;
 		switch(Random.Range(0, 3)) {
 		case 0:
@@ -173,7 +169,7 @@ public class EnemyManager : MonoBehaviourBase
 			break;
 		}
 
-		currentWave = new FruitWave(fruits, spawnLocation);
+		currentWave = new FruitWave(fruitList.ToArray(), spawnLocation);
 		isWaitingForNextWave = false;
 
 	}

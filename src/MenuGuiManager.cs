@@ -40,7 +40,7 @@ public class MenuGuiManager : GuiManagerBase<GuiManager>
 
         // The burst is a square as wide as the screen diagonal, so it covers the screen at any
         // angle. At 1920x1080 the side is about 2203, offset by about -141 and -561.
-        double burstLength = Math.Sqrt((double)(Screen.width * Screen.width) + (Screen.height * Screen.height));
+        double burstLength = Math.Sqrt(Screen.width * Screen.width + Screen.height * Screen.height);
         Rect burstRect = new Rect((float)(Screen.width - burstLength) / 2, (float)(Screen.height - burstLength) / 2, (float)burstLength, (float)burstLength);
         // Rotates the GUI matrix around the screen centre. The call two steps below undoes it;
         // without that, every later draw would be rotated too.

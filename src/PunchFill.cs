@@ -15,7 +15,7 @@ public class PunchFill : MonoBehaviour
     {
         // Reaches full height at CompletelyFilledScore, 5000 by default. Lerp clamps, so lower
         // scores stay within MinHeight and MaxHeight.
-        float fraction = (float)ScoreManager.Instance.currentScore / (float)CompletelyFilledScore;
+        float fraction = (float)ScoreManager.Instance.currentScore / CompletelyFilledScore;
         fraction = Mathf.Min(1.0f, fraction);
 
         float height = Mathf.Lerp(MinHeight, MaxHeight, fraction);

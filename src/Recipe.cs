@@ -9,14 +9,14 @@ public abstract class Recipe
     public Recipe(Fruits[] ingredients, int strength)
     {
         this.ingredients = ingredients;
-        List<Fruits> tmpFruits = new List<Fruits>();
+        List<Fruits> distinctFruits = new List<Fruits>();
         foreach (Fruits ingredient in this.ingredients)
         {
-            if (!tmpFruits.Contains(ingredient))
-                tmpFruits.Add(ingredient);
+            if (!distinctFruits.Contains(ingredient))
+                distinctFruits.Add(ingredient);
         }
 
-        this.DistinctFruits = tmpFruits.ToArray();
+        this.DistinctFruits = distinctFruits.ToArray();
         this.strength = strength;
     }
 
